@@ -25,6 +25,7 @@ namespace AlvaLin
             ");
             Thread.Sleep(1000);
             var urlFilePath = "https://updates.example/erp/master/";
+            if (args.Length > 0) urlFilePath = args[0];
             Console.WriteLine("Bat dau thuc hien tai file tu: " + urlFilePath);
             Console.WriteLine("-------------------------------");
             var listFile = new string[] {
