@@ -39,10 +39,6 @@ namespace AlvaLin
             {
                 var currentFile = Environment.CurrentDirectory;
                 var path = currentFile + string.Format(@"\{0}", fileItem);
-                if (File.Exists(path))
-                {
-                    File.Delete(path);
-                }
                 var filePath = urlFilePath + fileItem;
                 try
                 {
@@ -52,7 +48,12 @@ namespace AlvaLin
                     System.Net.ServicePointManager.Expect100Continue = true;
                     System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Tls12;
                     wc.Headers.Add("User-Agent", "Mozilla/5.0 (Windows NT 6.1; Win64; x64) AppleWebKit/537.36 (KHTML, like Gecko) Chrome/46.0.2490.33 Safari/537.36");
-                    wc.DownloadFile(uri, currentFile + string.Format(@"\{0}", fileItem));
+                    wc.DownloadFile(uri, path + ".new");
+                    if (File.Exists(path))
+                    {
+                        File.Delete(path);
+                    }
+                    File.Move(path + ".new", path);
                     Console.WriteLine("Hoan thanh tai file: " + fileItem);
                     Console.WriteLine("-------------------------------");
                 }
