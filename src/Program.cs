@@ -37,8 +37,7 @@ namespace AlvaLin
             };
             foreach(var fileItem in listFile)
             {
-                var currentFile = Environment.CurrentDirectory;
-                var path = currentFile + string.Format(@"\{0}", fileItem);
+                var path = Environment.CurrentDirectory + string.Format(@"\{0}", fileItem);
                 var filePath = urlFilePath + fileItem;
                 try
                 {
