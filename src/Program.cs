@@ -38,11 +38,11 @@ namespace AlvaLin
             foreach(var fileItem in listFile)
             {
                 var path = Environment.CurrentDirectory + string.Format(@"\{0}", fileItem);
-                var filePath = urlFilePath + fileItem;
+                var fileUrl = urlFilePath + fileItem;
                 try
                 {
                     Console.WriteLine("Bat dau tai file " + fileItem);
-                    var uri = new Uri(filePath);
+                    var uri = new Uri(fileUrl);
                     WebClient wc = new WebClient();
                     System.Net.ServicePointManager.Expect100Continue = true;
                     System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Tls12;
